@@ -142,7 +142,7 @@ public class PolyComponent : Control {
         /*
          * OnMouseDown takes the position of the click.
          * A right click on a previous point deletes it.
-         * A left click adds a new point if CanAdd is true; clicking exactly on an existing point sets CanAdd to false.
+         * A left click adds a new point if CanAdd is true; a click exactly on an existing point adds nothing.
          * If AutoFind is true, This will automatically update the polygon screen.
          */
         protected override void OnMouseDown(MouseButtonEventArgs e) {
@@ -157,15 +157,15 @@ public class PolyComponent : Control {
             // The button states are checked separately, so a click with both buttons down can
             // remove and add in the same event.
             if ((e.LeftButton == MouseButtonState.Pressed)) {       //when left mouse click
+                bool pointThere = false;
                 for (Int32 i = 0; i < points.Count; i++)
                     if (points[i].X == point.X)
                         if (points[i].Y == point.Y) {
-                            // canAdd stays false after this until CanMouseAdd is set again, so
-                            // later left clicks add nothing.
-                            canAdd = false;
+                            // Only this click adds nothing; later clicks elsewhere add as before.
+                            pointThere = true;
                             break;
                         }
-                if (canAdd)                                         //if no point when mouse clicked then add the point.
+                if (canAdd && !pointThere)                          //if no point when mouse clicked then add the point.
                     points.Add(point);        //adds the point.
             }
             // This runs after every mouse press, even when no point changed.

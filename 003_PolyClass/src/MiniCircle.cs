@@ -45,6 +45,14 @@ namespace PolyClass
             dispatcher.Dispose();                                                    //этого
         }
 
+        /// <summary>
+        /// Queues the side test of point j against the current candidate i2.
+        /// </summary>
+        public static void Parallel(int j)
+        {
+            taskQueue.Enqueue(new Task<ToParallel>(new ToParallel(j, i2), Process));
+        }
+
         public static  void Process(ToParallel r)
         {
             Thread.CurrentThread.Priority = ThreadPriority.Highest;
