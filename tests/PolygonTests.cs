@@ -26,6 +26,14 @@ public class PolygonTests
 
         Assert.Equal(new[] { new Point(1, 0), new Point(10, 1), new Point(10, 9), new Point(0, 8), new Point(1, 0) }, outline);
         Assert.Equal(7, points.Count);
+
+        // (2,0) lies on the lowest edge and comes first; (0,2) lies on the vertical edge.
+        points = new List<Point> {
+            new Point(2, 0), new Point(0, 0), new Point(4, 0), new Point(0, 2), new Point(0, 4), new Point(3, 3) };
+
+        outline = Outline(Polygon.ConvexHull(points));
+
+        Assert.Equal(new[] { new Point(0, 0), new Point(4, 0), new Point(3, 3), new Point(0, 4), new Point(0, 0) }, outline);
     }
 
     [Fact]

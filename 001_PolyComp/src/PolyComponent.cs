@@ -153,7 +153,7 @@ public class PolyComponent : Control {
                 for (Int32 i = 0; i < points.Count; i++)
                     if (point.X > points[i].X - 1.5 && point.X < points[i].X + 1.5)
                         if (point.Y > points[i].Y - 1.5 && point.Y < points[i].Y + 1.5)
-                            points.RemoveAt(i);
+                            points.RemoveAt(i--);
             // The button states are checked separately, so a click with both buttons down can
             // remove and add in the same event.
             if ((e.LeftButton == MouseButtonState.Pressed)) {       //when left mouse click

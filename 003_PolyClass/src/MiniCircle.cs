@@ -17,6 +17,7 @@ namespace PolyClass
 
         public static double k, b;
         public static int prev_sign;
+        public static bool beyond; //a point on the line lies past the candidate
         public static int tmp;
 
         public static DispatcherQueue taskQueue;
@@ -71,12 +72,15 @@ namespace PolyClass
             if (i1==r.j) return;
             // For a vertical line the side is decided by X alone.
             if (double.IsInfinity(k)) //И все-таки хардкодим случай, когда k=+-inf. Ох;
-                actual_sign = (i2_x < p[r.j].X) ? -1 : 1;
+                actual_sign = Math.Sign(i2_x - p[r.j].X);
             else
                 actual_sign = Math.Sign(k * p[r.j].X - p[r.j].Y + b);
-            // Points lying on the line count toward neither side.
+            // Points lying on the line count toward neither side, but one past the candidate
+            // shows that the candidate is not the far end of the edge.
             if (actual_sign == 0)
             {
+                if ((p[r.j].X - i2_x) * (i2_x - p[i1].X) + (p[r.j].Y - i2_y) * (i2_y - p[i1].Y) > 0)
+                    ResultPort.Post(new ToPutResult(0, prev_sign, r.i2));
                 return;
             }
 
@@ -101,6 +105,11 @@ namespace PolyClass
                 {
                     return;
                     
+                }
+                if (r.cur_sign == 0)
+                {
+                    beyond = true;
+                    return;
                 }
                 if (r.cur_sign != prev_sign)
                 {

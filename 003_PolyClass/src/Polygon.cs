@@ -18,8 +18,8 @@ namespace PolyClass
 
         /// <summary>
         /// Swaps the lowest point (smallest Y) into index 0 so the wrap starts from a vertex that
-        /// is surely on the outline. If several points share the lowest Y, the strict comparison
-        /// keeps the first one. The list must not be empty.
+        /// is surely a corner of the outline. If several points share the lowest Y, the leftmost
+        /// one is taken. The list must not be empty.
         /// </summary>
         private void MinimumInPoints(List<Point> p)
         {
@@ -28,7 +28,7 @@ namespace PolyClass
 
             for (int i = 1; i < p.Count; i++)
             {
-                if (y > p[i].Y)
+                if (y > p[i].Y || y == p[i].Y && p[m].X > p[i].X)
                 {
                     m = i;
                     y = p[i].Y;
@@ -138,6 +138,7 @@ namespace PolyClass
                     // 0 means no side has been seen yet. -2 means points were found on both sides,
                     // and the candidate is rejected.
                     MiniCircle.prev_sign = 0;
+                    MiniCircle.beyond = false;
 
                     for (int q = 0; q < MiniCircle.p.Count; q++)
                     {
@@ -148,8 +149,9 @@ namespace PolyClass
                     while(MiniCircle.taskQueue.Count != 0 && MiniCircle.prev_sign != -2);
 
                     // The candidate is accepted only if every other point lies on one side of the
-                    // line or on it.
-                    if (MiniCircle.prev_sign > -2)
+                    // line or on it, and no point on the line lies past it, unless all points lie
+                    // on the line.
+                    if (MiniCircle.prev_sign > -2 && (MiniCircle.prev_sign == 0 || !MiniCircle.beyond))
                     {
                         hull_.hull.Add(MiniCircle.p[j]);
                         t.Add(j);
@@ -177,8 +179,8 @@ namespace PolyClass
                 d.DrawEllipse(b, p, hull[i], 2, 2);
                 // The line width grows from 1 toward 4 along the outline, which shows the order of
                 // travel. With 5 entries the first edge is 1 and the last is 2.8.
-                p = new Pen(new SolidColorBrush(lineColor), 1 + 3.0*i / hull.Count);
-                d.DrawLine(p, hull[i], hull[i+1]);
+                Pen line = new Pen(new SolidColorBrush(lineColor), 1 + 3.0*i / hull.Count);
+                d.DrawLine(line, hull[i], hull[i+1]);
             }
             if (hull.Count > 0)
                 d.DrawEllipse(b, p, hull.Last(), 2, 2);
