@@ -18,7 +18,6 @@ namespace PolyClass
         public static double k, b;
         public static int prev_sign;
         public static bool beyond; //a point on the line lies past the candidate
-        public static int tmp;
 
         public static DispatcherQueue taskQueue;
         public static Dispatcher dispatcher;

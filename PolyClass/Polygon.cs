@@ -1,4 +1,3 @@
-using Microsoft.Ccr.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -91,35 +90,33 @@ namespace PolyClass
             if (points.Count < 3)
                 return hull_;
 
-            List<int> t = new List<int>();
-            // t keeps the indices already taken. The check below starts at k = 1, so index 0, the
-            // start, can still be picked again to close the loop.
-            t.Add(0); //Нужно запомнить точку, в которой мы уже побывали, так как будет огромной бедой, если получим точку, в которой мы уже были.
+            List<int> visited = new List<int>();
+            // visited keeps the indices already taken. The check below starts at k = 1, so index 0,
+            // the start, can still be picked again to close the loop.
+            visited.Add(0); //Нужно запомнить точку, в которой мы уже побывали, так как будет огромной бедой, если получим точку, в которой мы уже были.
             MiniCircle.i1 = 0; //В методе Parallel используется i1
 
-            int tmp = 0;
+            int previous = 0;
             hull.Add(MiniCircle.p[0]);
 
 
-            Receiver[] r = new Receiver[MiniCircle.p.Count];
-            
             do //Алгоритм "завёртывания", мы проверяем первоначально, не была ли точка пройдена, и заодно проверяем, кончилась ли оболочка, чтобы не ходить лишний раз в цикл
             {
                 for (int j = 0; j < MiniCircle.p.Count; j++)
                 {
-                    bool flag = false;
-                    for (int k = 1; k < t.Count; k++)
+                    bool seen = false;
+                    for (int k = 1; k < visited.Count; k++)
                     {
-                        if (t[k] == j)
+                        if (visited[k] == j)
                         {
-                            flag = true; break;
+                            seen = true; break;
                         }
                     }
-                    if (flag) continue;
+                    if (seen) continue;
                     if (MiniCircle.i1 == j) continue;
                     // Skips the vertex before the current one, so the wrap does not step straight
                     // back.
-                    if (tmp == j) continue;
+                    if (previous == j) continue;
 
                 
                     
@@ -154,8 +151,8 @@ namespace PolyClass
                     if (MiniCircle.prev_sign > -2 && (MiniCircle.prev_sign == 0 || !MiniCircle.beyond))
                     {
                         hull_.hull.Add(MiniCircle.p[j]);
-                        t.Add(j);
-                        tmp = MiniCircle.i1;
+                        visited.Add(j);
+                        previous = MiniCircle.i1;
                         MiniCircle.i1 = j;
                         break;
                     }
